@@ -29,4 +29,17 @@ namespace LorleFen.Ppcm
         /// </summary>
         int NlrTimeMs { get; }
     }
+
+    /// <summary>
+    /// Redeclares the members of IPpcmEquationNlrInfo with setters only, like
+    /// IPpcmLinearRegressionResultPrivate, so that only code in this assembly records them.
+    /// </summary>
+    internal interface IPpcmEquationNlrInfoPrivate : IPpcmEquationNlrInfo
+    {
+        new int NlrIterationLimit { set; }
+
+        new int NlrIterationsUsed { set; }
+
+        new int NlrTimeMs { set; }
+    }
 }

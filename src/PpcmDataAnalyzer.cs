@@ -72,7 +72,7 @@ namespace LorleFen.Ppcm
 		/// <summary>
 		/// Calcualte Intercept and Gradient using Sum of Squares Method
 		/// </summary>
-		private void SumOfSquares(double[] x, double[] y, out double intercept, out double gradient)
+		internal static void SumOfSquares(double[] x, double[] y, out double intercept, out double gradient)
 		{
 			int n = x.Length;
 			double sumX = 0.0;
@@ -354,7 +354,7 @@ namespace LorleFen.Ppcm
 		#endregion
 
         #region YDeviancesFromEquation(...), GetDeviancesFromMean(...), EvaluatePoint(...)
-        private double[] GetYDeviancesFromEquation(IPpcmEquation equation, double[] yValues, double[] xValues)
+        internal double[] GetYDeviancesFromEquation(IPpcmEquation equation, double[] yValues, double[] xValues)
         {
             int n = yValues.Length;
             double[] yDev = new double[n];
