@@ -34,5 +34,14 @@ namespace LorleFen.Ppcm
 		{
 			this.probabilityOfCorrelation = probabilityOfCorrelation;
 		}
+
+		/// <summary>
+		/// Returns the correlation coefficient and the probability of correlation.
+		/// </summary>
+		public override string ToString()
+		{
+			return string.Format("CorrelationCoefficient: {0}, ProbabilityOfCorrelation: {1}",
+				correlationCoefficient, probabilityOfCorrelation);
+		}
 	}
 }

@@ -80,6 +80,18 @@ namespace LorleFen.Ppcm
 		#endregion
 
 
+		#region Object overrides
+		/// <summary>
+		/// Returns the equation's formula at the default precision, then its fit state.
+		/// </summary>
+		public override string ToString()
+		{
+			return string.Format("{0}\r\n\tInternalName: {1}\r\n\tCanModelData: {2}\r\n\tGoodnessOfFit: {3}\r\n\tDataFitError: {4}",
+				ToString(0), InternalName, CanModelData, GoodnessOfFit, DataFitError);
+		}
+		#endregion
+
+
 		private bool IsOfType(PpcmAnalyzeEquationTypes equationType)
 		{
 			return InternalName == PpcmEquationHelper.EquationTypeToInternalName(equationType);

@@ -105,15 +105,23 @@ namespace PpcmCOM.Tests
 		{
 			IPpcmEquation equation;
 			IPpcmDataAnalysisResults results;
-			CreatePpcm().GetDataAnalyzer().AnalyzeData(0.95, new double[] { 3, 5, 7, 9 }, new double[] { 1, 2, 3, 4 },
-				PpcmCorrelationConstraint.Unknown, PpcmAnalyzeEquationTypes.Linear, out equation, out results, null);
+			CreatePpcm().GetDataAnalyzer().AnalyzeData(0.95, new double[] { 5.1, 6.9, 9.2, 10.8, 13.1, 15.0 },
+				new double[] { 1, 2, 3, 4, 5, 6 }, PpcmCorrelationConstraint.Unknown, PpcmAnalyzeEquationTypes.All,
+				out equation, out results, null);
 
 			string text = results.ToString();
 
 			Assert.Contains("\tAnalysisCancelled: False\r\n", text);
-			Assert.Contains("\tEquationCount: 1\r\n", text);
+			Assert.Contains("\tEquationCount: 3\r\n", text);
 			Assert.DoesNotContain("\tEquations: ", text);
 			Assert.True(text.IndexOf("\tEquations:\r\n\t\t") > text.IndexOf("EquationCount"));
+			Assert.Contains("CorrelationCoefficient: " + results.PpcmCorrelationResults.CorrelationCoefficient, text);
+			Assert.Contains("ProbabilityOfCorrelation: " + results.PpcmCorrelationResults.ProbabilityOfCorrelation, text);
+			for (int i = 0; i < results.EquationCount; i++)
+			{
+				Assert.Contains(results.GetEquation(i).ToString(0), text);
+				Assert.Contains("GoodnessOfFit: " + results.GetEquation(i).GoodnessOfFit, text);
+			}
 		}
 	}
 }
