@@ -85,14 +85,6 @@ namespace LorleFen.Ppcm
 
 			#region Calcuate Standard Error
 
-			#region Calculate t Value
-
-			// Two-sided t value: a probability of 0.95 asks for the upper 0.025 tail with n - 2
-			// degrees of freedom.
-			double tValue = Student.GetTValue((1 - probability) / 2, df);
-
-			#endregion Calculate t Value
-
 			#region Calculate Variance Value
 
 			predictedYValues = equation.CalculateY(actualXValues);
@@ -107,6 +99,9 @@ namespace LorleFen.Ppcm
 			// Sum the values of each observation's data
 			double valueTotal= 0.0;
 
+			// Sum the X values of the usable points, for their mean
+			double usableXTotal = 0.0;
+
 			for (int i = 0; i < n; i ++)
 			{
 				// Points whose prediction is NaN or infinite are left out of the residual sum and
@@ -118,6 +113,8 @@ namespace LorleFen.Ppcm
 				}
 
 				totalValues ++;
+
+				usableXTotal += actualXValues[i];
 
 				diff = Math.Abs(actualYValues[i] - predictedYValues[i]);
 				
@@ -140,6 +137,14 @@ namespace LorleFen.Ppcm
 
 			#endregion Calculate Quotient of Values
 
+			#region Calculate t Value
+
+			// Two-sided t value: a probability of 0.95 asks for the upper 0.025 tail with n - 2
+			// degrees of freedom, n being the usable points.
+			double tValue = Student.GetTValue((1 - probability) / 2, df);
+
+			#endregion Calculate t Value
+
 			#region Set Credibility Region
 
 			ts = tValue * quotient;
@@ -152,14 +157,19 @@ namespace LorleFen.Ppcm
 
 			#region Calculate sum of x val squared.
 
-			meanX = PpcmStatisticsCommon.GetMean(actualXValues);
+			meanX = usableXTotal / n;
 
 			sumXVarSquared = 0;
 
-			// Only the first n X values enter the sum, where n is the usable count after skipping,
-			// although the mean uses every X value.
-			for (valueIterator = 0; valueIterator < n; valueIterator++)
+			// Only the X values of the usable points enter the sum, as they do the mean.
+			for (valueIterator = 0; valueIterator < actualXValues.Length; valueIterator++)
 			{
+				if (double.IsNaN(predictedYValues[valueIterator]) ||
+					double.IsInfinity(predictedYValues[valueIterator]))
+				{
+					continue;
+				}
+
 				newValue = Math.Pow(actualXValues[valueIterator] - meanX, 2);
 
 				// Add the new value to the sum

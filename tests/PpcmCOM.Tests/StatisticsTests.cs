@@ -78,6 +78,21 @@ namespace PpcmCOM.Tests
 			Assert.Equal(line.CalculateY(12), predicted[0]);
 			Assert.Equal(halfWidth, upper[0] - predicted[0], 3);
 			Assert.Equal(halfWidth, predicted[0] - lower[0], 3);
+
+			// Ln(X + 2) is undefined at x = -3, so that point is left out: the 9 usable points give
+			// t(0.025, 7) = 2.3646, and the mean and spread of x are theirs.
+			IPpcmEquationHelper helper = PpcmTests.CreatePpcm().EquationHelper;
+			IPpcmEquation logarithmic = helper.CreatePpcmEquationFromInternalName(
+				helper.HelperEquationInternalName(PpcmAnalyzeEquationTypes.Logarithmic), new double[] { 5, 3, 2 });
+			double[] x = { 1, 2, -3, 4, 5, 6, 7, 8, 9, 10 };
+			double[] y = new double[x.Length];
+			for (int i = 0; i < x.Length; i++)
+				y[i] = i == 2 ? 0 : logarithmic.CalculateY(x[i]) + (i % 2 == 0 ? 0.2 : -0.2);
+			halfWidth = 2.3646 * 0.2 * Math.Sqrt(1 + 1.0 / 9 + Math.Pow(12 - 52.0 / 9, 2) / (680.0 / 9));
+
+			analyzer.GetPredictionIntervals(0.95, logarithmic, y, x, new double[] { 12 }, out upper, out predicted, out lower);
+
+			Assert.Equal(halfWidth, upper[0] - predicted[0], 4);
 		}
 
 		[Fact]
