@@ -462,15 +462,17 @@ namespace LorleFen.Ppcm
                 double knownYValue;
 				double scale = 0.1;
 				int count = 0;
-				// Picks a neighbouring x 10% nearer to zero than the predicted x. Whenever the
-				// curve is NaN, infinite or above 1000 times the target y there, the offset is
-				// halved, up to 20 times, so the bracket stays where the equation is defined. If
-				// all 20 tries fail, the last candidate is kept anyway.
+				// Picks a neighbouring x 10% nearer to zero than the predicted x, or 0.1 below a
+				// predicted x of zero. Whenever the curve is NaN, infinite or above 1000 times the
+				// target y there, the offset is halved, up to 20 times, so the bracket stays where
+				// the equation is defined. If all 20 tries fail, the last candidate is kept anyway.
 				do {
 					if (predictedXValue[i] > 0)
 						knownXValue = predictedXValue[i] * (1.0 - scale);
-					else
+					else if (predictedXValue[i] < 0)
 						knownXValue = predictedXValue[i] * (1.0 + scale);
+					else
+						knownXValue = -scale;
 					knownYValue = equation.CalculateY(knownXValue);
 					if (double.IsNaN(knownYValue) || double.IsInfinity(knownYValue) || knownYValue > (1000 * predictYValue))
 						scale /= 2;
@@ -483,13 +485,15 @@ namespace LorleFen.Ppcm
                 double unknownYValue;
 				scale = 0.1;
 				count = 0;
-				// Picks the neighbouring x on the side away from zero, using the same halving
-				// rule, so the two points bracket the predicted x.
+				// Picks the neighbouring x on the side away from zero, or 0.1 above a predicted x
+				// of zero, using the same halving rule, so the two points bracket the predicted x.
 				do {
 					if (predictedXValue[i] > 0)
 						unknownXValue = predictedXValue[i] * (1.0 + scale);
-					else
+					else if (predictedXValue[i] < 0)
 						unknownXValue = predictedXValue[i] * (1.0 - scale);
+					else
+						unknownXValue = scale;
 					unknownYValue = equation.CalculateY(unknownXValue);
 					if (double.IsNaN(unknownYValue) || double.IsInfinity(unknownYValue) || unknownYValue > (1000 * predictYValue))
 						scale /= 2;
@@ -551,7 +555,7 @@ namespace LorleFen.Ppcm
 					}
 					// The chop only runs when the walk actually crossed the target within 10 steps
 					// and the band value is a number. Otherwise that side keeps its NaN bound.
-					if (!(double.IsNaN(predictedYFactorY)) && (predictedYFactorY <= predictYValue) && (count < 10)) {
+					if (!(double.IsNaN(predictedYFactorY)) && (predictedYFactorY <= predictYValue) && (count <= 10)) {
 						// Do a binary chop between two values to home in on required prediction
 						count = 0;
 						double guessLow = Math.Min(finalUnknownXValue, finalKnownXValue);
@@ -601,7 +605,7 @@ namespace LorleFen.Ppcm
 						predictionIntervalCalculator.GetPredictionIntervals(new double[] { finalUnknown2XValue }, out upper, out predicted, out lower);
 						lowerYFactorY = lower[0];
 					}
-					if (!(double.IsNaN(lowerYFactorY)) && (lowerYFactorY >= predictYValue) && (count < 10)) {
+					if (!(double.IsNaN(lowerYFactorY)) && (lowerYFactorY >= predictYValue) && (count <= 10)) {
 						// Do a binary chop between two values to home in on required prediction
 						count = 0;
 						double guessLow = Math.Min(finalUnknown2XValue, finalKnown2XValue);
