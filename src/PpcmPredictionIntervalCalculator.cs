@@ -1,5 +1,4 @@
 using System;
-using LorleFen.Ppcm.Statistics;
 using LorleFen.Ppcm.Statistics.Distributions;
 
 namespace LorleFen.Ppcm
