@@ -292,7 +292,7 @@ namespace LorleFen.Ppcm
 									// A singular-matrix failure is flagged in the error text so it
 									// can be told apart from other NLR failures.
 									if (ex as SingularMatrixException != null) {
-										equation.DataFitError += "\n****** SINGULAR MATRIX ERROR ******";
+										equation.DataFitError += "\n" + PpcmToolkitConstants.SingularMatrixError;
 									}
 								}
 
