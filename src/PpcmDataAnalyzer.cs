@@ -525,7 +525,7 @@ namespace LorleFen.Ppcm
 				double stepTowardsZero = (upper[1] - predicted[1]) / -upperGradient;
 				double stepAwayFromZero = (predicted[1] - lower[1]) / lowerGradient;
 
-				double predictedYFactorY = upper[1];
+				double upperYFactorY = upper[1];
 				double lowerYFactorY = lower[1];
 				// Both steps are zero when the band has zero width at the predicted x, so the
 				// interval collapses onto the predicted value itself and no search is run.
@@ -546,16 +546,16 @@ namespace LorleFen.Ppcm
 					// Walks outward from the predicted x in whole steps, at most 10, until the
 					// upper band edge falls to or below the target. The last two positions then
 					// bracket the crossing for the binary chop.
-					while (predictedYFactorY > predictYValue && count < 10) {
+					while (upperYFactorY > predictYValue && count < 10) {
 						finalKnownXValue = predictedXValue[i] + count * stepTowardsZero;
 						count++;
 						finalUnknownXValue = predictedXValue[i] + count * stepTowardsZero;
 						predictionIntervalCalculator.GetPredictionIntervals(new double[] { finalUnknownXValue }, out upper, out predicted, out lower);
-						predictedYFactorY = upper[0];
+						upperYFactorY = upper[0];
 					}
 					// The chop only runs when the walk actually crossed the target within 10 steps
 					// and the band value is a number. Otherwise that side keeps its NaN bound.
-					if (!(double.IsNaN(predictedYFactorY)) && (predictedYFactorY <= predictYValue) && (count <= 10)) {
+					if (!(double.IsNaN(upperYFactorY)) && (upperYFactorY <= predictYValue) && (count <= 10)) {
 						// Do a binary chop between two values to home in on required prediction
 						count = 0;
 						double guessLow = Math.Min(finalUnknownXValue, finalKnownXValue);
