@@ -256,7 +256,7 @@ namespace LorleFen.Ppcm
 
 			#endregion Init out params
 
-			double temporary;
+			double intervalHalfWidth;
 
 			// Call equation method... get Y values for all the values in x
 			predictedYValues = equation.CalculateY(predictXValues);
@@ -265,7 +265,7 @@ namespace LorleFen.Ppcm
 			for (int i = 0; i < numValues; i ++)
 			{
 				// Width grows with the squared distance of x from the mean of the fitted X values.
-				temporary = ts * 
+				intervalHalfWidth = ts * 
 
 				Math.Sqrt(n1 + (Math.Pow(predictXValues[i] - meanX, 2) / sumXVarSquared));
 
@@ -276,13 +276,13 @@ namespace LorleFen.Ppcm
 				{
 					// Keeps the width at least at the scaled ratio minus one times the prediction:
 					// ratio 1.1, factor 1 and prediction 100 give at least 10.
-					temporary = Math.Max(temporary, piPercentageScaleFactor * minPiResidualPercentage * predictedYValues[i] - predictedYValues[i]);
+					intervalHalfWidth = Math.Max(intervalHalfWidth, piPercentageScaleFactor * minPiResidualPercentage * predictedYValues[i] - predictedYValues[i]);
 				}
 
 
-				upperPredictedYValues[i] = predictedYValues[i] + temporary;
+				upperPredictedYValues[i] = predictedYValues[i] + intervalHalfWidth;
 
-				lowerPredictedYValues[i] = predictedYValues[i] - temporary;
+				lowerPredictedYValues[i] = predictedYValues[i] - intervalHalfWidth;
 			}
 		}
 	}
