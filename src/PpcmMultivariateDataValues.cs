@@ -32,8 +32,7 @@ namespace LorleFen.Ppcm
 			if (yValues == null)
 				throw new ArgumentNullException("The yValues argument must not be null.");
 
-			int yLength = yValues.Length;
-			if (yLength == 0)
+			if (yValues.Length == 0)
 				throw new ArgumentException("The yValues argument must not be empty.");
 
 			if (xValues == null)
